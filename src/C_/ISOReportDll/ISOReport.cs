@@ -48,7 +48,7 @@ namespace ISOReport
             var reportAttributeTypes = Report.ReportBuilderHelper.GetReportAttributeTypesFromLocalMachineConfiguration(iniFileFactory);
 
             var reportOptions = new ReportOptionsModel();
-            new ResourceBundleReport();
+            new ResourceBundleISOReport();
             var reportOptionsDialogView = new FrmReportOptions();
             var reportOptionsHandler = iniFileFactory.CreateINIFile("JobSummaryReport.ini");
             var reportOptionsDialogShower = new ReportOptionsDialogShower(reportAttributeTypes, reportOptions, reportOptionsDialogView, reportOptionsHandler, parent);
@@ -61,7 +61,7 @@ namespace ISOReport
 
         public string GetName()
         {
-            return ((ResourceBundle)ResourceBundleReport.GetResourceBundle()).GetString("ISO Report");
+            return ((ResourceBundle)ResourceBundleISOReport.GetResourceBundle()).GetString("ISO Report");
         }
     }
 }

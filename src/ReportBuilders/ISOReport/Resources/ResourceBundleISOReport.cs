@@ -1,6 +1,6 @@
 namespace ISOReport
 {
-    using XRite.Localization;
+    using AlraLio.Localization;
     
     public class ResourceBundleISOReport : ResourceBundle,IResourceBundle
     {
