@@ -171,7 +171,7 @@ namespace Report
 
     public class ReportOptionsModel
     {
-        public Set Attributes { get; set; } = new Set();
+        public Set Attributes { get; set; }
     }
 
     public class ReportOptionsDialogShower

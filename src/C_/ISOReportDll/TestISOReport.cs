@@ -60,7 +60,8 @@ namespace ISOReport
             var density = (XmlElement)report.SelectSingleNode("/Report/TopSide/Attribute");
             Assert.AreEqual(new[] { "Density", "2", "0.375", "0.25", "0.5" }, new[] { "Name", "Count", "Mean", "Min", "Max" }.Select(density.GetAttribute));
             Assert.AreEqual(1, report.SelectNodes("/Report/TopSide/Attribute").Count);
-            Assert.AreEqual("false", report.SelectSingleNode("/Report/TopSide/Status/@InTolerance").Value);
+            var status = (XmlElement)report.SelectSingleNode("/Report/TopSide/Status");
+            Assert.AreEqual(new[] { "false", "ISO 12647-2" }, new[] { "InTolerance", "Standard" }.Select(status.GetAttribute));
             StringAssert.Contains("Density", File.ReadAllText(Path.Combine(settingsFolder, "JobSummaryReport.ini")));
         }
 
