@@ -61,7 +61,7 @@ namespace ISOReport
 
         public string GetName()
         {
-            return ((ResourceBundle)ResourceBundleISOReport.GetResourceBundle()).GetString("ISO Report");
+            return ResourceBundleISOReport.GetResourceBundle().GetString("ISO Report");
         }
     }
 }
