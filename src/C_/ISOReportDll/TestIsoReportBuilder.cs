@@ -1,4 +1,3 @@
-using System.Xml;
 using ATSIICore;
 using ATSIICore.Report;
 using NUnit.Framework;
@@ -31,7 +30,6 @@ namespace ISOReport
         public void test_GenerateReport()
         {
             var attributes = new Set();
-            var xmlDocument = new XmlDocument();
             Expect.Call(jobInformationDataSource.ReadJobInformationRow(88, true)).Return(null);
             Expect.Call(jobInformationDataSource.ReadJobInformationRow(88, false)).Return(null);
             ReplayAndVerify(() =>
