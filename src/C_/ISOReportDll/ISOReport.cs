@@ -8,7 +8,6 @@ using ATSIICore.Report;
 using ATSIICore.Report.Data;
 using Report;
 using Report.View;
-using AlraLio.Localization;
 using AlraLio.Utility;
 using AlraLio.Utility.Collections;
 using AlraLio.Utility.IniFile;
